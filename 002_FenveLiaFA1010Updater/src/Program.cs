@@ -1,0 +1,58 @@
+using System;
+using System.Windows.Forms;
+
+using log4net;
+using System.Reflection;
+
+namespace FenveLia.FA1010.Updater
+{
+    static class Program
+    {
+        static Program()
+        {
+            Type type = MethodInfo.GetCurrentMethod().DeclaringType;
+            // The logger is named after the Program type.
+            Logger = LogManager.GetLogger(type);
+        }
+
+        public static ILog Logger { get; set; }
+
+        /// <summary>
+        /// アプリケーションのメイン エントリ ポイントです。
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Program.Logger.Info("Application Start");
+            
+            // The second parameter carries the exception; with a handler attached, the application
+            // keeps running after a UI-thread exception.
+            Application.ThreadException += (e, sender) =>
+            {
+                Logger.Fatal("ThreadException", sender.Exception);
+            };
+            AppDomain.CurrentDomain.UnhandledException += (e, sender) =>
+            {
+                // Logs without the exception object, then asks the message loops to end.
+                Logger.Fatal("UnhandledException");
+                Application.Exit();
+            };
+
+            // Runs once per build: Upgrade copies the previous user settings, and the saved flag
+            // stops it running again.
+            if (!Properties.Settings.Default.IsConfigureUpgraded) {
+                Properties.Settings.Default.Upgrade();
+                Properties.Settings.Default.IsConfigureUpgraded = true;
+                Properties.Settings.Default.Save();
+            }
+
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new MainForm());
+
+            Program.Logger.Info("Application Finished");
+        }
+
+    }
+}
