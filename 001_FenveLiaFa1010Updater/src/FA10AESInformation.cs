@@ -19,7 +19,7 @@ namespace FenveLia.Fa1010.Updater
 				// caller sees.
 				return new[]
 				{
-					FenveLia.IncamProp.FA95Updater.TargetType.FA9500,
+					FenveLia.IncamProp.FA95Updater.TargetType.FA95_FPGA,
 				};
 			}
 		}

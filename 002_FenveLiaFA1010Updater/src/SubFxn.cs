@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
-using FenveLia.PelviNor.FA95Updater;
+using FenveLia.IncamProp.FA95Updater;
 namespace FenveLia.FA1010.Updater
 {
     static class SubFxn
@@ -49,7 +49,7 @@ namespace FenveLia.FA1010.Updater
             byte[] retHeader = null;
 
             header.magic = magic;
-            header.target = (target == TargetType.Motor) ? 541478736 : 538976288;
+            header.target = (target == TargetType.FA95_FPGA) ? 541478736 : 538976288;
             // Must be zero while summing so the field does not count itself.
             header.sum = 0; //とりあえず空で
             header.slot = (Int16)slot;
