@@ -360,9 +360,9 @@ namespace FenveLia.FA1010.Updater {
 		/// <param name="filepath">ファイルパス</param>
 		/// <returns>ファイル名が一致すればtrue</returns>
 		bool FilenameCheck(int state, string filepath) {
-			// Only the file name after the last backslash is compared, case-insensitively through
+			// Only the file name, without its folder, is compared, case-insensitively through
 			// ToUpper.
-			string filename = filepath.Substring(filepath.LastIndexOf('\\') + 1);
+			string filename = Path.GetFileName(filepath);
 			filename = filename.ToUpper();
 			switch(state) {
 				case 0:
@@ -561,19 +561,19 @@ namespace FenveLia.FA1010.Updater {
 		/// <param name="socket">対象のSocket</param>
 		/// <param name="timeout">タイムアウト(ms)</param>
 		int WaitRecieve(Socket socket, int timeout) {
-			Socket[] check = { socket };
-			Socket[] error = { socket };
+			var check = new List<Socket> { socket };
+			var error = new List<Socket> { socket };
 
 			Thread.Sleep(10);
 
 			// Select takes microseconds, so timeout is in milliseconds here; on return the lists
-			// keep only ready sockets, which is why their length is checked.
+			// keep only ready sockets, which is why their count is checked.
 			Socket.Select(check, null, error, timeout * 1000);
 			// Readable comes first; a readable socket with nothing Available means the peer
 			// closed, and the caller sees 0.
-			if(1 == check.Length) {
+			if(1 == check.Count) {
 				return socket.Available;
-			} else if(1 == error.Length) {
+			} else if(1 == error.Count) {
 				return (-1);
 			}
 			else {
