@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -44,6 +46,36 @@ namespace FenveLia.FA1010.Updater.Tests {
 				Application.DoEvents();
 				Thread.Sleep(10);
 			}
+		}
+
+		/// <summary>
+		/// Waits until an open form matches.
+		/// </summary>
+		public static Form FindForm(Func<Form, bool> match) {
+			Form found = null;
+			WaitFor(() => {
+				try {
+					found = Application.OpenForms.Cast<Form>().FirstOrDefault(match);
+				}
+				catch(InvalidOperationException) {
+					// Another thread opened or closed a form during the look.
+				}
+				return found != null;
+			});
+			return found;
+		}
+
+		/// <summary>
+		/// Waits for a message box, presses its button and returns its text. Under Mono a
+		/// message box is a form of its own on the thread that showed it.
+		/// </summary>
+		public static string Answer(string button) {
+			var box = FindForm(form => form.GetType().Name == "MessageBoxForm");
+			var fields = BindingFlags.NonPublic | BindingFlags.Instance;
+			var text = (string)box.GetType().GetField("msgbox_text", fields).GetValue(box);
+			var buttons = (Button[])box.GetType().GetField("buttons", fields).GetValue(box);
+			box.Invoke((MethodInvoker)(() => buttons.First(b => b != null && b.Text.Replace("&", "") == button).PerformClick()));
+			return text;
 		}
 	}
 }
