@@ -42,6 +42,9 @@ namespace FenveLia.FA1010.Updater
             // stops it running again.
             if (!Properties.Settings.Default.IsConfigureUpgraded) {
                 Properties.Settings.Default.Upgrade();
+                // Mono saves a value still at its default as empty; set, the defaults are kept.
+                Properties.Settings.Default.Target = Properties.Settings.Default.Target;
+                Properties.Settings.Default.LastAddress = Properties.Settings.Default.LastAddress;
                 Properties.Settings.Default.IsConfigureUpgraded = true;
                 Properties.Settings.Default.Save();
             }
