@@ -22,14 +22,7 @@ namespace FenveLia.FA1010.Updater.Tests {
 		[Fact]
 		public void ProgramOpensTheWindowWithTheOptionPlugin() {
 			var logBefore = ReadLog().Length;
-			var main = typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-			var program = new Thread(() => main.Invoke(null, null));
-			program.SetApartmentState(ApartmentState.STA);
-			program.Start();
-			MainForm form = null;
-			Ui.WaitFor(() => (form = Application.OpenForms.OfType<MainForm>().FirstOrDefault()) != null && form.IsHandleCreated);
-
-			form.Invoke((MethodInvoker)(() => {
+			Ui.RunProgram(form => {
 				Assert.Equal("FA1010 Updater", form.Text);
 				var version = typeof(MainForm).Assembly.GetName().Version;
 				Assert.Equal("Version : " + version.ToString(3), Ui.Find<Label>(form, "lblVersion").Text);
@@ -41,12 +34,30 @@ namespace FenveLia.FA1010.Updater.Tests {
 				var option = Ui.Find<ComboBox>(form, "comboOptionType").Items.Cast<IOptionInformation>().Single();
 				Assert.Equal("FA-10AES-*", option.OptionName);
 				Assert.Equal("FA10AES", option.GetType().Assembly.GetName().Name);
-				form.Close();
-			}));
-			program.Join();
+			});
 			var log = ReadLog().Substring(logBefore);
 			Assert.Contains("Application Start", log);
 			Assert.Contains("Application Finished", log);
+		}
+
+		[Fact]
+		public void TargetAndAddressComeBackAtTheNextStart() {
+			// A first start: the settings this test process saved are removed.
+			var store = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+			foreach(var file in Directory.GetFiles(store, "user.config", SearchOption.AllDirectories).Where(f => f.Contains("FA1010Updater.Tests")))
+				File.Delete(file);
+			Properties.Settings.Default.Reload();
+			Ui.RunProgram(form => {
+				Assert.True(Ui.Find<RadioButton>(form, "radioMuSoft").Checked);
+				Assert.Equal(Properties.Settings.Default.Properties["LastAddress"].DefaultValue, Ui.Find<Control>(form, "txtAddress").Text);
+			});
+
+			UpdateTests.Update(60010, UpdateTests.WriteImage("FA10RU_kept.ais"), new[] { "radioRemote" }, Properties.Resources.UpdateComplete, "OK");
+			Properties.Settings.Default.Reload();
+			Ui.RunProgram(form => {
+				Assert.True(Ui.Find<RadioButton>(form, "radioRemote").Checked);
+				Assert.Equal("127.0.0.1", Ui.Find<Control>(form, "txtAddress").Text);
+			});
 		}
 
 		[Fact]

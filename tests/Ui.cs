@@ -49,33 +49,75 @@ namespace FenveLia.FA1010.Updater.Tests {
 		}
 
 		/// <summary>
+		/// The first open form that matches, or null.
+		/// </summary>
+		static Form OpenForm(Func<Form, bool> match) {
+			try {
+				return Application.OpenForms.Cast<Form>().FirstOrDefault(match);
+			}
+			catch(InvalidOperationException) {
+				// Another thread opened or closed a form during the look.
+				return null;
+			}
+		}
+
+		/// <summary>
 		/// Waits until an open form matches.
 		/// </summary>
 		public static Form FindForm(Func<Form, bool> match) {
 			Form found = null;
-			WaitFor(() => {
-				try {
-					found = Application.OpenForms.Cast<Form>().FirstOrDefault(match);
-				}
-				catch(InvalidOperationException) {
-					// Another thread opened or closed a form during the look.
-				}
-				return found != null;
-			});
+			WaitFor(() => (found = OpenForm(match)) != null);
 			return found;
 		}
 
 		/// <summary>
-		/// Waits for a message box, presses its button and returns its text. Under Mono a
-		/// message box is a form of its own on the thread that showed it.
+		/// Runs action, then presses the named button of the message box that comes and returns
+		/// its text. Under Mono a message box is a form of its own, on the thread that showed it.
 		/// </summary>
-		public static string Answer(string button) {
-			var box = FindForm(form => form.GetType().Name == "MessageBoxForm");
+		public static string Answer(string button, Action action = null) {
+			string text = null;
 			var fields = BindingFlags.NonPublic | BindingFlags.Instance;
-			var text = (string)box.GetType().GetField("msgbox_text", fields).GetValue(box);
-			var buttons = (Button[])box.GetType().GetField("buttons", fields).GetValue(box);
-			box.Invoke((MethodInvoker)(() => buttons.First(b => b != null && b.Text.Replace("&", "") == button).PerformClick()));
+			using(var timer = new System.Windows.Forms.Timer { Interval = 100 }) {
+				timer.Tick += (sender, e) => {
+					var box = OpenForm(form => form.GetType().Name == "MessageBoxForm");
+					if(box == null)
+						return;
+					timer.Stop();
+					text = (string)box.GetType().GetField("msgbox_text", fields).GetValue(box);
+					var buttons = (Button[])box.GetType().GetField("buttons", fields).GetValue(box);
+					box.Invoke((MethodInvoker)(() => buttons.First(b => b != null && b.Text.Replace("&", "") == button).PerformClick()));
+				};
+				timer.Start();
+				if(action != null)
+					action();
+				WaitFor(() => text != null);
+			}
 			return text;
+		}
+
+		/// <summary>
+		/// Starts the program through Program.Main, runs check on the window's thread, then
+		/// closes the window and waits for Main to return.
+		/// </summary>
+		public static void RunProgram(Action<MainForm> check) {
+			var main = typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+			var program = new Thread(() => main.Invoke(null, null));
+			program.SetApartmentState(ApartmentState.STA);
+			program.Start();
+			var window = (MainForm)FindForm(form => form is MainForm && form.IsHandleCreated);
+			Exception error = null;
+			window.Invoke((MethodInvoker)(() => {
+				try {
+					check(window);
+				}
+				catch(Exception e) {
+					error = e;
+				}
+				window.Close();
+			}));
+			program.Join();
+			if(error != null)
+				throw new Exception(error.Message, error);
 		}
 	}
 }

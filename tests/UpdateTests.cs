@@ -22,8 +22,9 @@ namespace FenveLia.FA1010.Updater.Tests {
 
 		/// <summary>
 		/// Runs an update against the unit stand-in as a user does, and returns what the port got.
+		/// The message boxes that come are answered in turn: each expected text, then the button.
 		/// </summary>
-		static byte[] Update(int port, string file, params string[] radios) {
+		internal static byte[] Update(int port, string file, string[] controls, params string[] answers) {
 			var received = Path.Combine(Folder, port + ".bin");
 			File.Delete(received);
 			byte[] data = null;
@@ -35,22 +36,33 @@ namespace FenveLia.FA1010.Updater.Tests {
 						var items = Ui.Find<StatusStrip>(form, "stsInfo").Items;
 						var statuses = new List<string>();
 						items["lblStatus"].TextChanged += (sender, e) => statuses.Add(items["lblStatus"].Text);
-						foreach(var radio in radios)
-							Ui.Find<RadioButton>(form, radio).PerformClick();
+						foreach(var name in controls) {
+							var control = Ui.Find<Control>(form, name);
+							if(control is CheckBox)
+								((CheckBox)control).Checked = true;
+							else
+								((RadioButton)control).PerformClick();
+						}
 						Ui.Find<Control>(form, "txtAddress").Text = "127.0.0.1";
 						Ui.Find<TextBox>(form, "txtFile").Text = file;
 						Ui.Find<Button>(form, "btnUpdate").PerformClick();
 
 						Ui.FindForm(f => f is WaitDialog);
-						Assert.Equal(Properties.Resources.UpdateComplete, Ui.Answer("OK"));
+						for(int i = 0; i < answers.Length; i += 2)
+							Assert.Equal(answers[i], Ui.Answer(answers[i + 1]));
 						Ui.WaitFor(() => Ui.Find<Button>(form, "btnUpdate").Enabled);
 						Assert.Equal(new[] { "Sending", "Writing", "Ready" }, statuses);
 						data = File.ReadAllBytes(received);
 						Assert.Equal(data.Length, ((ToolStripProgressBar)items["prgProg"]).Maximum);
+						form.Close();
 					}
 				});
 			}
 			return data;
+		}
+
+		static byte[] Update(int port, string file, params string[] controls) {
+			return Update(port, file, controls, Properties.Resources.UpdateComplete, "OK");
 		}
 
 		[Fact]
