@@ -105,6 +105,9 @@ namespace FenveLia.FA1010.Updater.Tests {
 			program.SetApartmentState(ApartmentState.STA);
 			program.Start();
 			var window = (MainForm)FindForm(form => form is MainForm && form.IsHandleCreated);
+			// MainFormLoad has run once it has put the version number after the label's text.
+			var version = Find<Label>(window, "lblVersion");
+			WaitFor(() => (bool)window.Invoke((Func<bool>)(() => version.Text != "Version : ")));
 			Exception error = null;
 			window.Invoke((MethodInvoker)(() => {
 				try {
