@@ -30,7 +30,7 @@ namespace FenveLia.FA1010.Updater.Stubs {
 		}
 
 		static void Main(string[] args) {
-			var unit = new Unit(Path.GetFullPath(args.Length > 0 ? args[0] : "."));
+			var unit = new Unit(Directory.CreateDirectory(args.Length > 0 ? args[0] : ".").FullName);
 			unit.Start();
 			Console.WriteLine("FA1010 unit stand-in on 127.0.0.1 ports " + string.Join(", ", Ports) + "; images go to " + unit.folder);
 			Thread.Sleep(Timeout.Infinite);
