@@ -99,7 +99,7 @@ namespace FenveLia.FA1010.Updater.Tests {
 						Ui.Find<RadioButton>(form, c.Radio).PerformClick();
 						var timer = new System.Windows.Forms.Timer { Interval = 200 };
 						timer.Tick += (sender, e) => {
-							var open = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is MainForm));
+							var open = Ui.OpenForm(f => !(f is MainForm));
 							if(open == null)
 								return;
 							timer.Stop();

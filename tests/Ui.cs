@@ -51,7 +51,7 @@ namespace FenveLia.FA1010.Updater.Tests {
 		/// <summary>
 		/// The first open form that matches, or null.
 		/// </summary>
-		static Form OpenForm(Func<Form, bool> match) {
+		public static Form OpenForm(Func<Form, bool> match) {
 			try {
 				return Application.OpenForms.Cast<Form>().FirstOrDefault(match);
 			}
