@@ -32,10 +32,13 @@ namespace FenveLia.FA1010.Updater.Tests {
 		}
 
 		[Fact]
-		public void PofParserRejectsAMissingFileAndAWrongSignature() {
+		public void PofParserRejectsAMissingFileAWrongSignatureAndACutImage() {
 			Assert.Throws<FileNotFoundException>(() => new PofParser(Path.Combine(Path.GetTempPath(), "FA1010_none.pof")));
 			var path = Path.Combine(Path.GetTempPath(), "FA1010_bad.pof");
 			File.WriteAllBytes(path, Encoding.ASCII.GetBytes("POT\0rest"));
+			Assert.Throws<InvalidDataException>(() => new PofParser(path));
+			var whole = File.ReadAllBytes(WritePof("FA1010_cut.pof", "oOPTION_BITS 20 0;"));
+			File.WriteAllBytes(path, whole.Take(whole.Length - 1000).ToArray());
 			Assert.Throws<InvalidDataException>(() => new PofParser(path));
 		}
 

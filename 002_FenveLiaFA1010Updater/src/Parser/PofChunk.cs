@@ -49,7 +49,8 @@ namespace FenveLia.FA1010.Updater.Parser
 
             byte[] temp = new byte[6];
 
-            stream.Read(temp, 0, 6);
+            if (stream.Read(temp, 0, 6) != 6)
+                throw new InvalidDataException();
 
             Type = BitConverter.ToInt16(temp, 0);
             int length = BitConverter.ToInt16(temp, 2);
@@ -61,7 +62,8 @@ namespace FenveLia.FA1010.Updater.Parser
             Data = new byte[(Type == ID_FILEINFO) ? length * 2 : length];
 
 
-            stream.Read(Data, 0, Data.Length);
+            if (stream.Read(Data, 0, Data.Length) != Data.Length)
+                throw new InvalidDataException();
 
         }
 

@@ -65,7 +65,8 @@ namespace FenveLia.FA1010.Updater.Parser
                         // The image follows the data chunk's payload as SubLength blocks of 64
                         // KiB, e.g. SubLength 2 gives 131072 bytes.
                         body = new byte[ck.SubLength * 65536];
-                        stream.Read(body, 0, body.Length);
+                        if (stream.Read(body, 0, body.Length) != body.Length)
+                            throw new InvalidDataException();
                     }
                 }
 
