@@ -1,4 +1,8 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using FenveLia.FA1010.Updater.Stubs;
 using Xunit;
@@ -33,7 +37,7 @@ namespace FenveLia.FA1010.Updater.Tests {
 		}
 
 		[Fact]
-		public void RefusalsSendNothingAndLeaveTheWindowUsable() {
+		public void RefusalsSendNothingAndFailuresLeaveTheWindowUsable() {
 			foreach(var old in Directory.GetFiles(Folder, "*.bin"))
 				File.Delete(old);
 			var image = UpdateTests.WriteImage("FA1010_refused.ais");
@@ -67,6 +71,34 @@ namespace FenveLia.FA1010.Updater.Tests {
 					Assert.Equal("Ready", Ui.Find<StatusStrip>(form, "stsInfo").Items["lblStatus"].Text);
 					Assert.NotEmpty(Ui.Answer("OK", restart.PerformClick));
 					Ui.WaitFor(() => restart.Enabled);
+
+					// A remote image shorter than the four bytes it drops.
+					var cut = Path.Combine(Folder, "FA10RU_cut.ais");
+					File.WriteAllBytes(cut, new byte[2]);
+					Ui.Find<RadioButton>(form, "radioRemote").PerformClick();
+					Ui.Find<TextBox>(form, "txtFile").Text = cut;
+					Assert.NotEmpty(Ui.Answer("OK", update.PerformClick));
+					Ui.WaitFor(() => update.Enabled);
+
+					// A unit that answers the UPD header, then ends the connection.
+					var listener = new TcpListener(IPAddress.Loopback, 60000);
+					listener.Start();
+					var unitSide = Task.Run(() => {
+						using(var peer = listener.AcceptSocket()) {
+							var buffer = new byte[65536];
+							peer.Receive(buffer);
+							peer.Send(Encoding.ASCII.GetBytes("OK"));
+							peer.Shutdown(SocketShutdown.Send);
+							while(peer.Receive(buffer) > 0) {
+							}
+						}
+					});
+					Ui.Find<RadioButton>(form, "radioMuSoft").PerformClick();
+					Ui.Find<TextBox>(form, "txtFile").Text = image;
+					Assert.Equal(new SocketException((int)SocketError.TimedOut).Message, Ui.Answer("OK", update.PerformClick));
+					Ui.WaitFor(() => update.Enabled);
+					unitSide.Wait();
+					listener.Stop();
 				}
 			});
 		}

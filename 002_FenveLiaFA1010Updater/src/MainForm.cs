@@ -417,58 +417,58 @@ namespace FenveLia.FA1010.Updater {
 			var index = Array.FindIndex(radioTarget, item => item.Checked);
 			Properties.Settings.Default.Target = index;
 
-			// The port picked by IPEndPoint decides how the file is turned into bytes; a port of 0
-			// leaves data null.
-			switch(endpoint.Port) {
-				case 60000:			// Program送信
-					using(var fs = new FileStream(filename, FileMode.Open, FileAccess.Read)) {
-						data = new byte[fs.Length];
-						fs.Read(data, 0, data.Length);
-						fs.Close();
-					}
-					break;
-				case 60010:
-					using(var fs = new FileStream(filename, FileMode.Open, FileAccess.Read)) {
-						// Port 60010 images drop their first 4 bytes; a file shorter than 4 bytes
-						// gives a negative array size.
-						data = new byte[fs.Length - 4];
-						fs.Seek(4, SeekOrigin.Begin);
-						fs.Read(data, 0, data.Length);
-						fs.Close();
-					}
-					break;
-				case 60001:				// FPGA送信
-					// The POF image is read from POF_OFFSET onward for the main unit FPGA.
-					var image = new PofParser(filename) { Offset = POF_OFFSET };
-					data = image.Data;
-					break;
-				case 60002: {
-						// 追加ヘッダバイナリの回避(Option)
-						List<Byte> temp = new List<byte>();
-						// Reading the combo box has to happen on the UI thread, hence the Invoke.
-						Invoke(
-							new MethodInvoker(() => {
-								// The search starts at index 4, so index2 is the option slot 0 to
-								// 3; with no option radio checked it falls back to slot 0.
-								var index2 = Array.FindIndex(radioTarget, 4, element => element.Checked);
-								if(index2 != -1) index2 = index2 - 4;
-								else index2 = 0;
-								// The header is always built as FA95_FPGA whatever the selected
-								// target type; the image is appended only for FPGA.
-								temp.AddRange(SubFxn.CreateHeader(index2, (comboOptionType.SelectedItem as IOptionInformation).MagicNumber, TargetType.FA95_FPGA));
-							})
-						);
-						// 追加したヘッダバイナリの送信
-						if(target == TargetType.FA95_FPGA) {
-							var fpga = new PofParser(filename);
-							temp.AddRange(fpga.Data);
-						}
-						data = temp.ToArray();
-						break;
-					}
-			}
-			#region Socket通信
 			try {
+				// The port picked by IPEndPoint decides how the file is turned into bytes; a port of 0
+				// leaves data null.
+				switch(endpoint.Port) {
+					case 60000:			// Program送信
+						using(var fs = new FileStream(filename, FileMode.Open, FileAccess.Read)) {
+							data = new byte[fs.Length];
+							fs.Read(data, 0, data.Length);
+							fs.Close();
+						}
+						break;
+					case 60010:
+						using(var fs = new FileStream(filename, FileMode.Open, FileAccess.Read)) {
+							// Port 60010 images drop their first 4 bytes; a file shorter than 4 bytes
+							// gives a negative array size.
+							data = new byte[fs.Length - 4];
+							fs.Seek(4, SeekOrigin.Begin);
+							fs.Read(data, 0, data.Length);
+							fs.Close();
+						}
+						break;
+					case 60001:				// FPGA送信
+						// The POF image is read from POF_OFFSET onward for the main unit FPGA.
+						var image = new PofParser(filename) { Offset = POF_OFFSET };
+						data = image.Data;
+						break;
+					case 60002: {
+							// 追加ヘッダバイナリの回避(Option)
+							List<Byte> temp = new List<byte>();
+							// Reading the combo box has to happen on the UI thread, hence the Invoke.
+							Invoke(
+								new MethodInvoker(() => {
+									// The search starts at index 4, so index2 is the option slot 0 to
+									// 3; with no option radio checked it falls back to slot 0.
+									var index2 = Array.FindIndex(radioTarget, 4, element => element.Checked);
+									if(index2 != -1) index2 = index2 - 4;
+									else index2 = 0;
+									// The header is always built as FA95_FPGA whatever the selected
+									// target type; the image is appended only for FPGA.
+									temp.AddRange(SubFxn.CreateHeader(index2, (comboOptionType.SelectedItem as IOptionInformation).MagicNumber, TargetType.FA95_FPGA));
+								})
+							);
+							// 追加したヘッダバイナリの送信
+							if(target == TargetType.FA95_FPGA) {
+								var fpga = new PofParser(filename);
+								temp.AddRange(fpga.Data);
+							}
+							data = temp.ToArray();
+							break;
+						}
+				}
+				#region Socket通信
 				socket.Connect(endpoint);
 				Properties.Settings.Default.LastAddress = endpoint.Address.ToString();
 				// プログラムデータ送信
@@ -520,7 +520,7 @@ namespace FenveLia.FA1010.Updater {
 					}
 				}
 			}
-			catch(SocketException ex) {
+			catch(Exception ex) {
 				Program.Logger.Warn(ex.Message);
 				ShowMessage(ex.Message, MessageBoxIcon.Error);
 			}
@@ -842,6 +842,9 @@ namespace FenveLia.FA1010.Updater {
 				if(0 < avail) {
 					done += avail;
 					this.Invoke(new MethodInvoker(() => { this.prgProg.Value = done; }));
+				} else if(avail < 0) {
+					// SendData has closed the socket after the unit gave no reply.
+					throw new SocketException((int)SocketError.TimedOut);
 				}
 			}
 			#endregion
