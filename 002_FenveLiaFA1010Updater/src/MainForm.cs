@@ -228,7 +228,7 @@ namespace FenveLia.FA1010.Updater {
 					// Socket作成
 					Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 					// 設定
-					socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.ReuseAddress, true);
+					socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 					socket.NoDelay = true;
 					socket.LingerState = new LingerOption(false, 0);
 					try {
@@ -241,8 +241,7 @@ namespace FenveLia.FA1010.Updater {
 						ShowMessage(ex.StackTrace);
 					}
 					finally {
-						if(socket.Connected == true)
-							socket.Close();
+						socket.Close();
 						this.Invoke((MethodInvoker)(() => SetControlEnable(true)));
 					}
 				}
@@ -526,8 +525,7 @@ namespace FenveLia.FA1010.Updater {
 			}
 			finally {
 				if(socket != null) {
-					if(socket.Connected == true)
-						socket.Close();
+					socket.Close();
 				}
 				// Disposing is checked so Invoke is not called after the form starts tearing down.
 				if(this != null) {
@@ -701,7 +699,7 @@ namespace FenveLia.FA1010.Updater {
 
 			socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 			state = ResponseState.None;
-			socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.ReuseAddress, true);
+			socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 			socket.NoDelay = true;
 			socket.LingerState = new LingerOption(false, 0);
 			sw.Reset();
