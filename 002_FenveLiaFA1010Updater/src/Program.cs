@@ -27,11 +27,11 @@ namespace FenveLia.FA1010.Updater
             
             // The second parameter carries the exception; with a handler attached, the application
             // keeps running after a UI-thread exception.
-            Application.ThreadException += (e, sender) =>
+            Application.ThreadException += (sender, e) =>
             {
-                Logger.Fatal("ThreadException", sender.Exception);
+                Logger.Fatal("ThreadException", e.Exception);
             };
-            AppDomain.CurrentDomain.UnhandledException += (e, sender) =>
+            AppDomain.CurrentDomain.UnhandledException += (sender, e) =>
             {
                 // Logs without the exception object, then asks the message loops to end.
                 Logger.Fatal("UnhandledException");
