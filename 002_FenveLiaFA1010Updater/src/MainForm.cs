@@ -448,14 +448,14 @@ namespace FenveLia.FA1010.Updater {
 							// Reading the combo box has to happen on the UI thread, hence the Invoke.
 							Invoke(
 								new MethodInvoker(() => {
-									// The search starts at index 4, so index2 is the option slot 0 to
-									// 3; with no option radio checked it falls back to slot 0.
-									var index2 = Array.FindIndex(radioTarget, 4, element => element.Checked);
-									if(index2 != -1) index2 = index2 - 4;
-									else index2 = 0;
+									// The search starts at index 4, so less 4 it is the option slot 0
+									// to 3; with no option radio checked it falls back to slot 0.
+									var slot = Array.FindIndex(radioTarget, 4, element => element.Checked);
+									if(slot != -1) slot = slot - 4;
+									else slot = 0;
 									// The header is always built as FA95_FPGA whatever the selected
 									// target type; the image is appended only for FPGA.
-									temp.AddRange(SubFxn.CreateHeader(index2, (comboOptionType.SelectedItem as IOptionInformation).MagicNumber, TargetType.FA95_FPGA));
+									temp.AddRange(SubFxn.CreateHeader(slot, (comboOptionType.SelectedItem as IOptionInformation).MagicNumber, TargetType.FA95_FPGA));
 								})
 							);
 							// 追加したヘッダバイナリの送信

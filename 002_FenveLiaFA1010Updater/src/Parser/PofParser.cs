@@ -104,18 +104,18 @@ namespace FenveLia.FA1010.Updater.Parser
                             var pageBody = new List<byte>(body);
                             // The range is in bits: divide by 8, then round up to 256 bytes, e.g.
                             // 0x1234 gives 582 then 768.
-                            int[] decision = new int[2] { range[0], range[1] };
-                            decision[0] /= 8;
-                            decision[0] += 255;
-                            decision[0] -= decision[0] & 255;
+                            int[] byteRange = new int[2] { range[0], range[1] };
+                            byteRange[0] /= 8;
+                            byteRange[0] += 255;
+                            byteRange[0] -= byteRange[0] & 255;
 
-                            decision[1] /= 8;
-                            decision[1] += 255;
-                            decision[1] -= decision[1] & 255;
+                            byteRange[1] /= 8;
+                            byteRange[1] += 255;
+                            byteRange[1] -= byteRange[1] & 255;
 
-                            // decision[1] is used as the byte count starting at decision[0]; a
+                            // byteRange[1] is used as the byte count starting at byteRange[0]; a
                             // range past the end of body throws ArgumentException.
-                            body = pageBody.GetRange(decision[0], decision[1]).ToArray();
+                            body = pageBody.GetRange(byteRange[0], byteRange[1]).ToArray();
                         }
                     }
                 }
