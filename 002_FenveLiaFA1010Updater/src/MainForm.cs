@@ -126,7 +126,6 @@ namespace FenveLia.FA1010.Updater {
 			// IP取得
 			radioTarget[Properties.Settings.Default.Target].Checked = true;
 			txtAddress.Text = Properties.Settings.Default.LastAddress;
-			var index = Properties.Settings.Default.Target;
 			lblStatus.Text = "Ready";
 			// Version
 			this.Text = Utility.AssemblyTitle;
@@ -413,8 +412,7 @@ namespace FenveLia.FA1010.Updater {
 			#endregion
 			socket = CreateSocket();
 
-			var index = Array.FindIndex(radioTarget, item => item.Checked);
-			Properties.Settings.Default.Target = index;
+			Properties.Settings.Default.Target = Array.FindIndex(radioTarget, item => item.Checked);
 
 			try {
 				// The port picked by IPEndPoint decides how the file is turned into bytes; a port of 0
@@ -588,7 +586,7 @@ namespace FenveLia.FA1010.Updater {
 		int SendData(Socket socket, byte[] data, int start) {
 			// Each chunk is capped at SEND_SIZE, e.g. 40000 bytes left at offset 32768 sends 7232;
 			// the "TXD n:" header always precedes it.
-			var size = (int)Math.Min((data.Length - start), SEND_SIZE);
+			var size = Math.Min((data.Length - start), SEND_SIZE);
 			string head = "TXD " + size.ToString() + ":";
 
 			byte[] headerBuffer = Encoding.ASCII.GetBytes(head);

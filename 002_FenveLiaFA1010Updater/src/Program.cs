@@ -10,9 +10,8 @@ namespace FenveLia.FA1010.Updater
     {
         static Program()
         {
-            Type type = MethodInfo.GetCurrentMethod().DeclaringType;
             // The logger is named after the Program type.
-            Logger = LogManager.GetLogger(type);
+            Logger = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
         }
 
         public static ILog Logger { get; set; }

@@ -7,8 +7,7 @@ namespace FenveLia.FA1010.Updater {
 		/// </summary>
 		public static string AssemblyTitle {
 			get {
-				var attribute = (AssemblyTitleAttribute)typeof(Utility).Assembly.GetCustomAttribute(typeof(AssemblyTitleAttribute));
-				return attribute.Title;
+				return typeof(Utility).Assembly.GetCustomAttribute<AssemblyTitleAttribute>().Title;
 			}
 		}
 	}
