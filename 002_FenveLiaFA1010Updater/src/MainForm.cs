@@ -19,7 +19,7 @@ namespace FenveLia.FA1010.Updater {
 		const int POF_OFFSET = 0x02000000;
 		const int TIMEOUT = 30;
 		const int SEND_SIZE = 16 * 1024;
-		const long ONE_MINUTS_MS = 60 * 1000;
+		const int ONE_MINUTS_MS = 60 * 1000;
 		const int WM_SYSCOMMAND = 0x0112;
 		const int SC_MOVE = 0xF010;
 		#endregion
@@ -599,7 +599,7 @@ namespace FenveLia.FA1010.Updater {
 			}
 			// Any bytes received count as the reply and are drained; no reply within 60 s closes
 			// the socket and returns -1.
-			int avail = WaitRecieve(socket, 60000);
+			int avail = WaitRecieve(socket, ONE_MINUTS_MS);
 			if(avail <= 0) {
 				socket.Close();
 				sent = (-1);
@@ -634,7 +634,7 @@ namespace FenveLia.FA1010.Updater {
 			bool? execute = null;
 
 			socket.Send(Encoding.ASCII.GetBytes("POL:"));
-			buffsize = WaitRecieve(socket, 60000);
+			buffsize = WaitRecieve(socket, ONE_MINUTS_MS);
 			if(0 < buffsize) {
 				byte[] buff = new byte[buffsize];
 				string[] words = new string[] { "" };
@@ -827,7 +827,7 @@ namespace FenveLia.FA1010.Updater {
 			int done = 0;
 			// The reply to the UPD header is read and dropped; no reply still lets the data loop
 			// start.
-			int avail = WaitRecieve(socket, 60000);
+			int avail = WaitRecieve(socket, ONE_MINUTS_MS);
 			if(0 < avail) {
 				send = new byte[avail];
 				socket.Receive(send);
