@@ -225,11 +225,7 @@ namespace FenveLia.FA1010.Updater {
 			var action = new Thread(
 				() => {
 					// Socket作成
-					Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-					// 設定
-					socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-					socket.NoDelay = true;
-					socket.LingerState = new LingerOption(false, 0);
+					Socket socket = CreateSocket();
 					try {
 						// 接続
 						socket.Connect(IPEndPoint);
@@ -695,11 +691,8 @@ namespace FenveLia.FA1010.Updater {
 			// answer.
 			Thread.Sleep(1500);
 
-			socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+			socket = CreateSocket();
 			state = ResponseState.None;
-			socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-			socket.NoDelay = true;
-			socket.LingerState = new LingerOption(false, 0);
 			sw.Reset();
 			sw.Start();
 
